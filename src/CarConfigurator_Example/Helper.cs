@@ -32,7 +32,7 @@ namespace CarConfigurator_Example
                     return 2;
                 case "A6 Avant - ":
                     return 3;
-                case "1 - ":
+                case "3 - ":
                     return 4;
                 // Unknown names fall back to 0, the same as "A6 - ".
                 default:

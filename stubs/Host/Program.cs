@@ -39,9 +39,9 @@ namespace Host
                 {
                     Do(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                 }
-                catch (Exception e) when (e is InvalidOperationException || e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+                catch (Exception e)
                 {
-                    Console.WriteLine("not understood: " + line);
+                    Console.WriteLine("error: " + e.Message);
                 }
                 Plugin.RunPending();
                 Print();

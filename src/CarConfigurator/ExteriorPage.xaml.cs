@@ -49,7 +49,7 @@ namespace CarConfigurator
         /// </summary>
         protected virtual void OnDropQuery(object sender, DragDropQueryEventArgs e)
         {
-            if (((DragDropEventArgs)e).Options.Status == DragStatus.DropDestinationQuery)
+            if (e.Options.Status == DragStatus.DropDestinationQuery)
             {
                 e.QueryResult = true;
             }
@@ -175,7 +175,7 @@ namespace CarConfigurator
         /// </summary>
         private void ListBox_DragQuery(object sender, DragDropQueryEventArgs e)
         {
-            if (((DragDropEventArgs)e).Options.Status == DragStatus.DragQuery)
+            if (e.Options.Status == DragStatus.DragQuery)
             {
                 e.QueryResult = true;
             }

@@ -76,8 +76,7 @@ namespace CarConfigurator
         {
             CarConfigurator_Example.Helper helper = new CarConfigurator_Example.Helper();
             this.selectedCar = Application.Current.GetCar().Name;
-            string c = Application.Current.GetCar().Price;
-            int price = helper.ParceComponentPrices(c);
+            int price = helper.ParceComponentPrices(Application.Current.GetCar().Price);
             this.enginePrice.Text = String.Format("{0:c}", (price - Application.Current.GetCar().ColorPrice) - Application.Current.GetCar().Wheels);
             this.img = Application.Current.GetCar().Color;
             // The image path is the model key plus the colour name, so both must match a file
@@ -115,7 +114,6 @@ namespace CarConfigurator
         /// </summary>
         private void Color_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            int selWheelIndex = this.listBox.SelectedIndex;
             Image img = sender as Image;
             this.img = img.Name;
             if (img.Tag.ToString() == "standart")

@@ -16,7 +16,7 @@ namespace CarConfigurator
     public partial class ExteriorPage : RadPage
     {
         private NavigationService service;
-        private string img;
+        private string color;
         private string selectedCar;
 
         public ExteriorPage()
@@ -78,10 +78,10 @@ namespace CarConfigurator
             this.selectedCar = Application.Current.GetCar().Name;
             int price = helper.ParceComponentPrices(Application.Current.GetCar().Price);
             this.enginePrice.Text = String.Format("{0:c}", (price - Application.Current.GetCar().ColorPrice) - Application.Current.GetCar().Wheels);
-            this.img = Application.Current.GetCar().Color;
+            this.color = Application.Current.GetCar().Color;
             // The image path is the model key plus the colour name, so both must match a file
             // under /Images/Cars.
-            carImage.Source = new BitmapImage(new Uri("/Images/Cars/" + this.selectedCar + img + ".png", UriKind.RelativeOrAbsolute));                           
+            carImage.Source = new BitmapImage(new Uri("/Images/Cars/" + this.selectedCar + this.color + ".png", UriKind.RelativeOrAbsolute));                           
             carModel.Text = this.selectedCar.Remove(this.selectedCar.IndexOf("-"));
             // This also sets carName.Text to the make.
             this.secondImage.Margin = helper.SetSecondWheelMargin(this.selectedCar, carName);
@@ -115,7 +115,7 @@ namespace CarConfigurator
         private void Color_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Image img = sender as Image;
-            this.img = img.Name;
+            this.color = img.Name;
             if (img.Tag.ToString() == "standart")
             {
                 this.colorPrice.Text = "$1,500.00";
@@ -126,7 +126,7 @@ namespace CarConfigurator
                 this.colorPrice.Text = "$2,000.00";
                 Application.Current.GetCar().ColorPrice = 2000;
             }
-            this.selectedColor.Text = this.img + " color " + img.Tag.ToString();            
+            this.selectedColor.Text = this.color + " color " + img.Tag.ToString();            
             this.newCarImage.Source = new BitmapImage(new Uri("/Images/Cars/" + this.selectedCar + img.Name + ".png", UriKind.RelativeOrAbsolute));
             // Stop before Begin restarts the animation from the start when a colour is clicked
             // mid-animation.
@@ -134,7 +134,7 @@ namespace CarConfigurator
             CarAnimation.Begin();
             // Stored before the animation ends, because CarAnimation_Completed reads it to swap
             // the main image.
-            Application.Current.GetCar().Color = this.img;
+            Application.Current.GetCar().Color = this.color;
             this.Calculation();
         }
 
